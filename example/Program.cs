@@ -26,23 +26,23 @@ public static class Program {
 		Engine.quit = false;
 		Engine.LoadLevel(0);
 		Frames(1);
-		Print(output);
+		Print(output, false);
 		string line;
 		while (!Engine.quit && (line = input.ReadLine()) != null) {
 			var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
 			// One more frame, with no input, shows what the command did.
-			if (Command(words, output))
+			if (Command(words))
 				Frames(1);
 			else
 				output.WriteLine("can't do: " + line);
-			Print(output);
+			Print(output, words[0] == "show");
 		}
 	}
 
 	// False for a command that isn't known, lacks its numbers or names no object in the scene.
-	static bool Command (string[] words, TextWriter output) {
+	static bool Command (string[] words) {
 		float number;
 		for (int i = 1; i < words.Length; i++)
 			if (words[0] != "hit" && !float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
@@ -88,16 +88,6 @@ public static class Program {
 			body.eulerAngles = euler;
 			break;
 		case "show":
-			foreach (var go in Engine.objects) {
-				var text = go.name + " " + Format(go.transform.position) + " z " + Format(go.transform.eulerAngles.z);
-				var hinge = go.GetComponent(typeof(HingeJoint)) as HingeJoint;
-				if (hinge)
-					text += " target " + Format(hinge.spring.targetPosition);
-				var rigidbody = go.GetComponent(typeof(Rigidbody)) as Rigidbody;
-				if (rigidbody)
-					text += " torque " + Format(rigidbody.lastTorque);
-				output.WriteLine(text);
-			}
 			break;
 		default:
 			return false;
@@ -110,7 +100,8 @@ public static class Program {
 			Engine.Frame(step);
 	}
 
-	static void Print (TextWriter output) {
+	// The screen that the last frame drew, and with show the scene's objects.
+	static void Print (TextWriter output, bool show) {
 		output.WriteLine("== level " + Application.loadedLevel);
 		foreach (var item in GUI.drawn) {
 			var rect = "[" + Format(item.rect.x) + " " + Format(item.rect.y) + " " + Format(item.rect.width) + " " + Format(item.rect.height) + "] ";
@@ -121,6 +112,17 @@ public static class Program {
 		foreach (var sound in AudioSource.played)
 			output.WriteLine("sound " + sound);
 		AudioSource.played.Clear();
+		if (show)
+			foreach (var go in Engine.objects) {
+				var text = go.name + " " + Format(go.transform.position) + " z " + Format(go.transform.eulerAngles.z);
+				var hinge = go.GetComponent(typeof(HingeJoint)) as HingeJoint;
+				if (hinge)
+					text += " target " + Format(hinge.spring.targetPosition);
+				var rigidbody = go.GetComponent(typeof(Rigidbody)) as Rigidbody;
+				if (rigidbody)
+					text += " torque " + Format(rigidbody.lastTorque);
+				output.WriteLine(text);
+			}
 		if (Engine.quit)
 			output.WriteLine("quit");
 	}
