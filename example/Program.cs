@@ -32,11 +32,11 @@ public static class Program {
 			var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
-			// One more frame, with no input, shows what the command did.
-			if (Command(words))
-				Frames(1);
-			else
+			// One more frame, with no input, shows what the command did; show lists the scene as it is.
+			if (!Command(words))
 				output.WriteLine("can't do: " + line);
+			else if (words[0] != "show")
+				Frames(1);
 			Print(output, words[0] == "show");
 		}
 	}
@@ -132,7 +132,8 @@ public static class Program {
 	}
 
 	static string Format (float number) {
-		return number.ToString("0.##");
+		// Adding 0 makes a rounded -0 print as 0.
+		return (Math.Round(number, 2) + 0).ToString("0.##");
 	}
 
 	static string Format (Vector3 vector) {
