@@ -61,7 +61,7 @@ public static class Program {
 			break;
 		case "escape":
 			Input.keys.Add(KeyCode.Escape);
-			Frames(1);
+			Frames(words.Length > 1 ? (int) Number(words[1]) : 1);
 			Input.keys.Clear();
 			break;
 		case "wait" when words.Length > 1:

@@ -29,7 +29,7 @@ using UnityEngine;
 	
 	public virtual void Update () {
 		// Escape leaves a subscreen for the main menu and quits only from the main menu.
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			if(selectionScreen || creditsScreen) {
 					selectionScreen = false;
 					creditsScreen = false;

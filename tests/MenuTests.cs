@@ -6,7 +6,8 @@ using Xunit;
 public class MenuTests : ExampleTest {
 	[Fact]
 	public void MainMenuOpensItsScreensAndBackEscapeAndQuitLeaveThem () {
-		var screens = Screens("touch 400 290", "touch 50 30", "touch 400 360", "escape", "escape");
+		// Escape held on a subscreen goes back and doesn't quit.
+		var screens = Screens("touch 400 290", "touch 50 30", "touch 400 360", "escape 3", "escape");
 		Assert.Contains("Button [580 144 80 96] \">\"", screens[1]);
 		Assert.Contains("Button [240 336 320 62.4] \"Credits\"", screens[2]);
 		Assert.Contains("Label [0 72 800 80] \"Development:\\nAlex Rowan\"", screens[3]);
@@ -59,7 +60,7 @@ public class MenuTests : ExampleTest {
 
 	[Fact]
 	public void LevelStartSpawnsThePlayerAndShowsTheHudAndMenuAndEscapeGoBack () {
-		var screens = Screens(Level1, "wait 0.5", "show", "touch 100 126", Level1, "escape");
+		var screens = Screens(Level1, "wait 0.5", "show", "touch 100 126", Level1, "escape 3");
 		var hud = screens[4];
 		Assert.Equal("1", hud[0]);
 		Assert.Contains("Body (0, 3, -5) z 0 torque (0, 0, 1)", hud);
@@ -75,5 +76,6 @@ public class MenuTests : ExampleTest {
 		Assert.Equal("0", screens[5][0]);
 		Assert.Equal("1", screens[7][0]);
 		Assert.Equal("0", screens[8][0]);
+		Assert.NotEqual("quit", screens[8].Last());
 	}
 }

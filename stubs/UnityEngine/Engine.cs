@@ -49,6 +49,7 @@ public static class Engine {
 				if (component.started)
 					Call(component, method);
 		GUI.tap = null;
+		Input.held = new List<KeyCode>(Input.keys);
 		if (nextLevel >= 0) {
 			var index = nextLevel;
 			nextLevel = -1;
@@ -123,13 +124,19 @@ public static class Screen {
 }
 
 // Set by the host: the fingers on the screen (y from the bottom), the tilt and the keys held.
+// A key is down in the frame that finds it held and the last frame did not.
 public static class Input {
 	public static Touch[] touches = new Touch[0];
 	public static Vector3 acceleration;
 	public static List<KeyCode> keys = new List<KeyCode>();
+	internal static List<KeyCode> held = new List<KeyCode>();
 
 	public static bool GetKey (KeyCode key) {
 		return keys.Contains(key);
+	}
+
+	public static bool GetKeyDown (KeyCode key) {
+		return keys.Contains(key) && !held.Contains(key);
 	}
 }
 
