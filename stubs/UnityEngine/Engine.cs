@@ -49,7 +49,7 @@ public static class Engine {
 				if (component.started)
 					Call(component, method);
 		GUI.tap = null;
-		Input.held = new List<KeyCode>(Input.keys);
+		Input.heldLastFrame = new List<KeyCode>(Input.keys);
 		if (nextLevel >= 0) {
 			var index = nextLevel;
 			nextLevel = -1;
@@ -129,14 +129,14 @@ public static class Input {
 	public static Touch[] touches = new Touch[0];
 	public static Vector3 acceleration;
 	public static List<KeyCode> keys = new List<KeyCode>();
-	internal static List<KeyCode> held = new List<KeyCode>();
+	internal static List<KeyCode> heldLastFrame = new List<KeyCode>();
 
 	public static bool GetKey (KeyCode key) {
 		return keys.Contains(key);
 	}
 
 	public static bool GetKeyDown (KeyCode key) {
-		return keys.Contains(key) && !held.Contains(key);
+		return keys.Contains(key) && !heldLastFrame.Contains(key);
 	}
 }
 
