@@ -10,16 +10,12 @@ using UnityEngine;
         /// from the scene stays fixed.
         /// </summary>
         public virtual void  Update (){
-		var newPostionX = followObject.transform.position.x; 
-			    
-		var newTransform = transform.position;
-		newTransform.x = newPostionX;
-		transform.position = newTransform;			    
+		var newPosition = transform.position;
+		newPosition.x = followObject.transform.position.x;
+		transform.position = newPosition;			    
 					    
-		var newPostionY = followObject.transform.position.y; 
-			    
-		var newTransform2 = transform.position;
-		newTransform2.y =  newPostionY;
-		transform.position = newTransform2;			    
+		var newPosition2 = transform.position;
+		newPosition2.y = followObject.transform.position.y;
+		transform.position = newPosition2;			    
 		}
 	}

@@ -19,20 +19,17 @@ using UnityEngine;
 		/// </summary>
 		public virtual void Update (){
 				
-		var rotationX = rotX;
 		var euler = transform.eulerAngles;
-		euler.x = rotationX;
+		euler.x = rotX;
 		transform.eulerAngles = euler;
 			
 			
-		var rotationY = rotY;
 		var euler2 = transform.eulerAngles;
-		euler2.y = rotationY;
+		euler2.y = rotY;
 		transform.eulerAngles = euler2;
 		
-		var posionZ = posZ;
-		var pos3 = transform.position;
-		pos3.z = posionZ;
-		transform.position = pos3;
+		var pos = transform.position;
+		pos.z = posZ;
+		transform.position = pos;
 		}
 	}
