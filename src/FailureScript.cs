@@ -14,10 +14,9 @@ using UnityEngine;
 		}
 		
 		public virtual void OnCollisionEnter (Collision collision){
-		var boo = true;
 		// Sound plays only on the first failure and only when Mute is nonzero; the flag is set on
 		// every hit.
-		if(PlayerSuperscript.setHasFailed != boo && PlayerPrefs.GetInt("Mute") != 0)
+		if(!PlayerSuperscript.setHasFailed && PlayerPrefs.GetInt("Mute") != 0)
 		((PlayerSuperscript)GameObject.Find("PlayerCameraPrefab").GetComponent(typeof(PlayerSuperscript))).PlayFailed();
 		PlayerSuperscript.setHasFailed = true;
 		}

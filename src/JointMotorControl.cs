@@ -124,8 +124,8 @@ using UnityEngine;
 		// outside the limits are clamped.
 		targetAngle = ((maximum-minimum)*((targetAngle+1)/2)+minimum);
 		
-		if (minimum > targetAngle) targetAngle = minimum*1;
-		if (maximum < targetAngle) targetAngle = maximum*1;
+		if (minimum > targetAngle) targetAngle = minimum;
+		if (maximum < targetAngle) targetAngle = maximum;
 		
 		moveToAngle = targetAngle;
 		}
