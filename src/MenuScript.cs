@@ -138,10 +138,10 @@ using UnityEngine;
 			}
 			// Logo keeps a 544:172 shape scaled to screen width, e.g. width 1000 gives 652.8 by
 			// 206.4; the integer multiply and divide run before the 1.2 factor.
-			var lgw = 544*Screen.width/1000*1.2f;
-			var lgh = 172*Screen.width/1000*1.2f;
+			var logoWidth = 544*Screen.width/1000*1.2f;
+			var logoHeight = 172*Screen.width/1000*1.2f;
 			
-			GUI.DrawTexture(new Rect(Screen.width/2-lgw/2,Screen.height*0.3f-lgh/2,lgw,lgh), logo);
+			GUI.DrawTexture(new Rect(Screen.width/2-logoWidth/2,Screen.height*0.3f-logoHeight/2,logoWidth,logoHeight), logo);
 		}
 		
 		GUI.skin = currSkin;

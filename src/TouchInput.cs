@@ -115,19 +115,19 @@ public class TouchInput : MonoBehaviour {
 	/// example, (1, 0) passes through unchanged, while (1, 1) becomes (0.5, 0.5).
 	/// </summary>
 	public void FixInput (float inX, float inY) {
-		float constnr = 0.7071f;
+		float axisLimit = 0.7071f;
 		
 		float newX = Mathf.Cos(Mathf.Atan2(inY, inX) + (float) Math.PI/4) * Mathf.Sqrt(Mathf.Pow(inX, 2) + Mathf.Pow(inY, 2));
 		float newY = Mathf.Sin(Mathf.Atan2(inY, inX) + (float) Math.PI/4) * Mathf.Sqrt(Mathf.Pow(inX, 2) + Mathf.Pow(inY, 2));
 		
-		if (newX > constnr)
-			newX = constnr;
-		if (newX < -constnr)
-			newX = -constnr;
-		if (newY > constnr)
-			newY = constnr;
-		if (newY < -constnr)
-			newY = -constnr;
+		if (newX > axisLimit)
+			newX = axisLimit;
+		if (newX < -axisLimit)
+			newX = -axisLimit;
+		if (newY > axisLimit)
+			newY = axisLimit;
+		if (newY < -axisLimit)
+			newY = -axisLimit;
 		
 		//Set outX and outY to return values
 		outX = Mathf.Cos(Mathf.Atan2(newY, newX) - (float) Math.PI/4) * Mathf.Sqrt(Mathf.Pow(newX, 2) + Mathf.Pow(newY, 2));
