@@ -10,8 +10,8 @@ using System;
 
 //Script for controlling MainScene
 //Handles GUI, map input, camera far clip plane etc.
-//Sends false to global.isActive if the game is over
-//Sends true to global.restart if the reset is pressed
+//Sends false to TouchInput.isActive and EasyMode.isActive if the game is over
+//Sends true to hasRestarted if the reset is pressed
 
 public class PlayerSuperscript : MonoBehaviour {
 	public GUISkin guiSkin;
@@ -207,7 +207,7 @@ public class PlayerSuperscript : MonoBehaviour {
 	/// </summary>
 	void LateUpdate ()
 	{
-		//Set global.restart to false, easy way to invoke command only one frame
+		//Set hasRestarted to false, easy way to invoke command only one frame
 		hasRestarted = false;
 	}
 	
